@@ -1,8 +1,12 @@
+using System;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Threading;
 using System.Windows.Forms;
 using Mpeg2WavTestApplication;
+
+struct HWND__ { }
+struct HINSTANCE__ { }
 
 class Module
 {	
@@ -17,6 +21,12 @@ class Module
 		Thread.CurrentThread.ApartmentState = ApartmentState.STA;
 		Application.Run(new Form1());
 		return 0;
+	}
+
+	[STAThread]
+	static unsafe int Main()
+	{
+		return WinMain(null, null, null, 0);
 	}
 
 }

@@ -181,7 +181,7 @@ namespace Mpeg2WavTestApplication
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
-			// Convert stays disabled until the completion message re-enables it.
+			// Convert stays disabled until a movie is selected.
 			buttonConvert.Enabled = false;
 			check =97;
 		}
