@@ -18,7 +18,8 @@ class Module
 	{
 		// The apartment must be single-threaded before the form and its dialogs are created,
 		// because COM components and common file dialogs need a single-threaded apartment thread.
-		Thread.CurrentThread.ApartmentState = ApartmentState.STA;
+		if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA)
+			Thread.CurrentThread.ApartmentState = ApartmentState.STA;
 		Application.Run(new Form1());
 		return 0;
 	}
