@@ -15,6 +15,7 @@ namespace Mpeg2WavTestApplication
 			// As with the Wav file, a cancelled dialog leaves FileName empty and nothing changes.
 			openFileDialog1.ShowDialog();
 			string fName = openFileDialog1.FileName;
+			openFileDialog1.Dispose();
 
 			if (!string.IsNullOrEmpty(fName))
 			{

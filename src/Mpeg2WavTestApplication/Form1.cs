@@ -196,6 +196,7 @@ namespace Mpeg2WavTestApplication
 			// empty, so the previous name is kept.
 			saveFileDialog1.ShowDialog();
 			string fName = saveFileDialog1.FileName;
+			saveFileDialog1.Dispose();
 	
 			if (!string.IsNullOrEmpty(fName))
 				wavTextBox.Text = fName;
