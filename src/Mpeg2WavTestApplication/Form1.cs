@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
-using System.Runtime.CompilerServices;
-using Microsoft.Win32;
 using Interop.MpegToWavLib;
 
 namespace Mpeg2WavTestApplication
@@ -43,7 +40,7 @@ namespace Mpeg2WavTestApplication
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
-		protected override void Dispose( [MarshalAs(UnmanagedType.U1)] bool disposing )
+		protected override void Dispose( bool disposing )
 		{
 			if( disposing )
 			{
