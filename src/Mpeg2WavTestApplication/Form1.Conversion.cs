@@ -28,8 +28,8 @@ namespace Mpeg2WavTestApplication
 		{
 			// Convert comes back when the component posts 0x8001 to this window (see WndProc).
 			buttonConvert.Enabled = false;
-			ptrMpeg2Wav = new Mpeg2WavClass();
-			ptrMpeg2Wav.Convert(mpegTextBox.Text, wavTextBox.Text, this.Handle);
+			mpeg2Wav = new Mpeg2WavClass();
+			mpeg2Wav.Convert(mpegTextBox.Text, wavTextBox.Text, this.Handle);
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace Mpeg2WavTestApplication
 		private System.Windows.Forms.TextBox mpegTextBox;
 		private System.Windows.Forms.Button buttonConvert;
 
-		private Interop.MpegToWavLib.Mpeg2WavClass ptrMpeg2Wav;
+		private Interop.MpegToWavLib.Mpeg2WavClass mpeg2Wav;
 		private byte check;
 
 		/// <summary>
@@ -208,7 +208,7 @@ namespace Mpeg2WavTestApplication
 			{
 				// The component updates check in place. Only when it becomes 122 does the convert
 				// button come back, and check is then reset to 97 for the next run.
-				ptrMpeg2Wav.handleEvent(ref check);
+				mpeg2Wav.handleEvent(ref check);
 				if(check == 122)
 				{
 					buttonConvert.Enabled = true;
