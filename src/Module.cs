@@ -5,16 +5,13 @@ using System.Threading;
 using System.Windows.Forms;
 using Mpeg2WavTestApplication;
 
-struct HWND__ { }
-struct HINSTANCE__ { }
-
 class Module
 {	
 	[DllImport("User32.dll", PreserveSig=true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe int MessageBoxA(HWND__* p0, sbyte* p1, sbyte* p2, uint p3) ;
+	public static extern int MessageBoxA(IntPtr hWnd, string lpText, string lpCaption, uint uType) ;
 
-	public static unsafe int WinMain (HINSTANCE__ *hInstance, HINSTANCE__ *hPrevInstance, sbyte *lpCmdLine, int nCmdShow)
+	public static int WinMain (IntPtr hInstance, IntPtr hPrevInstance, string lpCmdLine, int nCmdShow)
 	{
 		// The apartment must be single-threaded before the form and its dialogs are created,
 		// because COM components and common file dialogs need a single-threaded apartment thread.
@@ -25,9 +22,9 @@ class Module
 	}
 
 	[STAThread]
-	static unsafe int Main()
+	static int Main()
 	{
-		return WinMain(null, null, null, 0);
+		return WinMain(IntPtr.Zero, IntPtr.Zero, null, 0);
 	}
 
 }
